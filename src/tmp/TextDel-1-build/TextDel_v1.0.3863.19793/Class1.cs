@@ -38,7 +38,7 @@ namespace TextDel
         //---------------------------------------------------
         public string MakeBlank(int len, int totlelen, string temp)
         {
-            temp = "";
+            temp = new string(' ', Math.Max(totlelen - len, 0));
             return temp;
         }
         //--------------------------------------------
