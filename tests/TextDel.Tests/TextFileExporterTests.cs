@@ -121,9 +121,10 @@ namespace TextDel.Tests
         }
 
         [Fact]
-        public void CustomerWithAValidDateThatIsNoDateGivesFalse()
+        public void CustomerWithoutAValidDateWritesAnEmptyField()
         {
-            Assert.False(new TextFileExporter().MangerCall(Table(Customer, "V001|01|C001|李四|S01|1990-01-02|A|no date|021|139|男"), "tc_customer", "tc_customer"));
+            Assert.True(new TextFileExporter().MangerCall(Table(Customer, "V001|01|C001|李四|S01|1990-01-02|A||021|139|男"), "tc_customer", "tc_customer"));
+            Assert.Equal(Expected("V001{16}|01{1}|C001{16}|李四{16}|S01{17}|1990-01-02{10}|A{19}||021{17}|139{17}|男"), Lines("tc_customer.txt"));
         }
     }
 }

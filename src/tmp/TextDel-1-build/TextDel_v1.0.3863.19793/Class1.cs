@@ -255,15 +255,17 @@ namespace TextDel
                             + row["VipName"].ToString() + MakeBlank(trueLength(row["VipName"].ToString()), 20, temp)  + sprt;
                         strContent = strContent + row["Store"].ToString() + MakeBlank(trueLength(row["Store"].ToString()), 20, temp) + sprt + 
                             row["BirthDay"].ToString() + MakeBlank(trueLength(row["BirthDay"].ToString()), 20, temp) + sprt;
+                        DateTime validDate;
+                        string strValidDate = DateTime.TryParse(row["ValidDate"].ToString(), out validDate) ? GetDateShortDateString(validDate) : "";
                         try
                         {
                             strContent = strContent + row["Attrib1"].ToString() + MakeBlank(row["Attrib1"].ToString().Length, 20, temp) + sprt
-                                + GetDateShortDateString(DateTime.Parse(row["ValidDate"].ToString())) + sprt;
+                                + strValidDate + sprt;
                         }
                         catch
                         {
                             strContent = strContent + MakeBlank(0, 20, temp)  + sprt
-                                 + GetDateShortDateString(DateTime.Parse(row["ValidDate"].ToString())) + sprt;
+                                 + strValidDate + sprt;
                         }
                         strContent= strContent+ row["Phone"].ToString() +MakeBlank(trueLength(row["Phone"].ToString()), 20, temp)  + sprt + 
                                 row["Mobil"].ToString() +MakeBlank(trueLength(row["Mobil"].ToString()), 20, temp)  + sprt;
