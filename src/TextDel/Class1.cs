@@ -684,11 +684,9 @@ namespace TextDel
         {
             int i = 0;
             int outlen = str.Length;
-            String strtemp = "";
             for (int j = 0; j < outlen; j++)
             {
-                strtemp = str.Substring(j, 1);
-                int c = Convert.ToChar(strtemp);
+                int c = str[j];
                 if (c < 0 || c > 127)
                     i = i + 2;
                 else
